@@ -58,10 +58,6 @@ public class CountDown : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // These values are read before the decrement, so after the first tick the text still shows
-        // 03:00.
-        int min = Totaltime / 60;
-        float sec = Totaltime % 60;
         if (Totaltime > 0) {
             Intervaletime -= Time.deltaTime;
             if (Intervaletime <= 0) {
@@ -69,6 +65,9 @@ public class CountDown : MonoBehaviour
                 // drift.
                 Intervaletime += 1;
                 Totaltime -= 1;
+                // Read after the decrement, so the first tick shows 02:59 and time over 00:00.
+                int min = Totaltime / 60;
+                float sec = Totaltime % 60;
                 CountdownText.text = string.Format("{0:00}:{1:00}", min, sec);
             }
         }
