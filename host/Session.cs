@@ -187,7 +187,7 @@ public class Session
         ? string.Format(CultureInfo.InvariantCulture, "{0} at {1} yaw {2:F0}", t.name, t.position, t.eulerAngles.y)
         : t.name + " at " + t.position + " turned " + t.eulerAngles;
 
-    /// <summary>What the screen shows of a character: its animation state, a disguise, a melted body, the heart's glow.</summary>
+    /// <summary>What the screen shows of a character: its animation state, a disguise, a melted body, its camera, the heart's glow.</summary>
     private static string Character(GameObject root)
     {
         string line = "";
@@ -197,6 +197,8 @@ public class Session
             line += " as " + child.name.Replace("(Clone)", "");
         if (root.transform.Find("MeshRender") is Transform body && !body.gameObject.activeSelf)
             line += " body hidden";
+        foreach (Camera camera in root.GetComponentsInChildren<Camera>())
+            line += string.Format(CultureInfo.InvariantCulture, " camera pitch {0:F0}", Mathf.Repeat(camera.transform.eulerAngles.x + 180, 360) - 180);
         foreach (HeartLight heart in root.GetComponentsInChildren<HeartLight>())
             line += string.Format(CultureInfo.InvariantCulture, " heart {0:F2}", heart.GetComponent<MeshRenderer>().material.GetFloat("_Alpha"));
         return line;
