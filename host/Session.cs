@@ -48,7 +48,7 @@ public class Session
         switch (w[0])
         {
             case "click" when w.Length == 2:
-                Button button = Reachable<Button>(w[1], b => b.interactable);
+                Button button = Reachable<Button>(w[1]);
                 if (button == null)
                     Console.WriteLine("cannot click " + w[1]);
                 else
@@ -91,9 +91,9 @@ public class Session
     }
 
     /// <summary>The first active object of that name with a T that a pointer can reach.</summary>
-    private static T Reachable<T>(string name, Func<T, bool> usable = null) where T : class =>
+    private static T Reachable<T>(string name) where T : class =>
         Engine.Objects.Where(o => !o.destroyed && o.name == name && EventSystem.Reaches(o))
-            .Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null && (usable == null || usable(c)));
+            .Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
 
     /// <summary>A finger on a UI object: down begins it there, drag moves it, up lifts it.</summary>
     private void Pointer<T>(string name, Vector2? position, Action<T, PointerEventData> send) where T : class

@@ -18,7 +18,7 @@ namespace UnityEngine
         public override Transform transform => this;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform parent { get => parentTransform; set => SetParent(value, true); }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {

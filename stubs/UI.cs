@@ -61,7 +61,6 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public bool interactable = true;
         public UnityEvent onClick { get; } = new UnityEvent();
     }
 

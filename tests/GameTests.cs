@@ -116,19 +116,24 @@ public class GameTests
     [Fact]
     public void DoorButtonsShowNearDoorsAndOpeningAndClosingTurnRenameAndUnblockTheDoor()
     {
-        string[] s = Screens(Support.Play(ToHide + ";show;down EasyTouch_Inter 260 240;drag EasyTouch_Inter 260 400;wait 2;show;"
-            + "click OpenDoorBtn_Inter;wait 1.5;show;drag EasyTouch_Inter 260 100;wait 2.4;show;drag EasyTouch_Inter 260 400;wait 0.6;show;"
-            + "click CloseDoorBtn_Inter;wait 1.5;show"));
+        string output = Support.Play(ToHide + ";show;down EasyTouch_Inter 260 240;drag EasyTouch_Inter 260 400;wait 2;show;"
+            + "click OpenDoorBtn_Inter;show;wait 1.5;show;drag EasyTouch_Inter 260 100;wait 2.4;show;drag EasyTouch_Inter 260 400;wait 0.6;show;"
+            + "click CloseDoorBtn_Inter;wait 1.5;show");
+        string[] s = Screens(output);
         Assert.DoesNotContain("DoorBtn_Inter", s[0]);
         Assert.Contains("OpenDoorBtn_Inter", s[1]);
         Assert.Equal(4, At(s[1], "niuzai(Clone)")[2], 2);
-        Assert.Contains("Door1Open at (0.00, 0.00, 5.00) yaw 90", s[2]);
-        Assert.True(At(s[2], "niuzai(Clone)")[2] > 7);
-        Assert.DoesNotContain("DoorBtn_Inter", s[3]);
-        Assert.Contains("CloseDoorBtn_Inter", s[4]);
-        Assert.DoesNotContain("OpenDoorBtn_Inter", s[4]);
-        Assert.Contains("Door1Close at (0.00, 0.00, 5.00) yaw 0", s[5]);
-        Assert.Equal(4, At(s[5], "niuzai(Clone)")[2], 2);
+        Assert.Contains("state 3", Line(s[2], "niuzai(Clone)"));
+        Assert.Contains("Open事件触发", output);
+        Assert.Contains("state 0", Line(s[3], "niuzai(Clone)"));
+        Assert.Contains("Door1Open at (0.00, 0.00, 5.00) yaw 90", s[3]);
+        Assert.True(At(s[3], "niuzai(Clone)")[2] > 7);
+        Assert.DoesNotContain("DoorBtn_Inter", s[4]);
+        Assert.Contains("CloseDoorBtn_Inter", s[5]);
+        Assert.DoesNotContain("OpenDoorBtn_Inter", s[5]);
+        Assert.Contains("Close事件触发", output);
+        Assert.Contains("Door1Close at (0.00, 0.00, 5.00) yaw 0", s[6]);
+        Assert.Equal(4, At(s[6], "niuzai(Clone)")[2], 2);
     }
 
     [Fact]
