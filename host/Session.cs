@@ -105,7 +105,7 @@ public class Session
             return;
         }
         if (!fingers.TryGetValue(name, out int finger))
-            fingers[name] = finger = Enumerable.Range(0, 10).First(f => !fingers.ContainsValue(f));
+            fingers[name] = finger = FreeFinger();
         var e = new PointerEventData { pointerEnter = ((Component)(object)handler).gameObject };
         if (position.HasValue)
         {
@@ -122,10 +122,12 @@ public class Session
         Step();
     }
 
+    private int FreeFinger() => Enumerable.Range(0, 10).First(f => !fingers.ContainsValue(f));
+
     /// <summary>A finger not on UI, moving evenly from one point to another.</summary>
     private void Swipe(Vector2 from, Vector2 to, float seconds)
     {
-        int finger = Enumerable.Range(0, 10).First(f => !fingers.ContainsValue(f));
+        int finger = FreeFinger();
         int frames = Math.Max(1, (int)Math.Round(seconds / Frame));
         for (int i = 0; i <= frames && !Quit; i++)
         {

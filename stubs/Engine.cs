@@ -199,7 +199,7 @@ namespace UnityEngine
                     c.destroyed = true;
                 go.transform.parent?.children.Remove(go.transform);
                 Objects.Remove(go);
-                Components.RemoveAll(c => c.gameObject == go || c.destroyed);
+                Components.RemoveAll(c => c.destroyed);
             }
             else if (obj is Component c)
             {
@@ -229,7 +229,7 @@ namespace UnityEngine
                     Guard(() => { if (!co.Advance()) Coroutines.Remove(co); });
             Each("LateUpdate");
             foreach (DG.Tweening.Tween tween in Tweens.ToArray())
-                Guard(() => tween.Step());
+                Guard(tween.Step);
             foreach (Component c in Components.ToArray())
                 if (!c.destroyed && c.gameObject.activeInHierarchy)
                     Guard(c.EngineFrame);
