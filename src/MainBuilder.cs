@@ -61,10 +61,7 @@ public class MainBuilder
         Move(player);
 
         GameObject nearest = Nearest(player.position, objs, ShiftDistance);
-        if (nearest != null)
-        {
-            mainChar.P_ShiftingObjName = nearest.name;
-        }
+        mainChar.P_ShiftingObjName = nearest != null ? nearest.name : "";
 
         InstanceBase<BattleFacade>.GetInstance().GetBecomeObj().SetActive(CharSystem.IsBecoming);
         if (WasBecoming != CharSystem.IsBecoming)

@@ -139,7 +139,8 @@ public class GameTests
     [Fact]
     public void ShapeShiftTurnsThePlayerIntoTheNearbyPropAndBackWithACooldown()
     {
-        string output = Support.Play(ToHide + ";click BecomeBtn_Inter;wait 0.1;show;wait 2.5;show;click BecomeBtn_Inter;wait 2.5;click BecomeBtn_Inter;wait 0.1;show;wait 3.5;show");
+        string output = Support.Play(ToHide + ";click BecomeBtn_Inter;wait 0.1;show;wait 2.5;show;click BecomeBtn_Inter;wait 2.5;click BecomeBtn_Inter;wait 0.1;show;wait 3.5;show;"
+            + "down EasyTouch_Inter 260 240;drag EasyTouch_Inter 100 240;wait 2.5;up EasyTouch_Inter;click BecomeBtn_Inter;wait 0.1;show");
         string[] s = Screens(output);
         Assert.Contains("niuzai(Clone) at (0.00, 0.00, 0.00) yaw 0 state 0 as Box camera", s[0]);
         Assert.Contains("  Become_Inter\n", s[0]);
@@ -152,6 +153,8 @@ public class GameTests
         Assert.Contains("TipMessage_Inter \"解除变身状态\"", s[2]);
         Assert.DoesNotContain("body hidden", s[3]);
         Assert.Contains("music: Breathe", s[3]);
+        Assert.Contains("  Become_Inter\n", s[4]);
+        Assert.DoesNotContain(" as Box", s[4]);
     }
 
     [Fact]
