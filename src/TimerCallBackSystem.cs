@@ -14,7 +14,6 @@ public class TimerCallBackSystem : MonoInstanceBase<TimerCallBackSystem> {
     // Start is called before the first frame update
     void Start()
     {
-        Uid = 0;
     }
 
     // Update is called once per frame

@@ -60,6 +60,9 @@ public class FsmAndTimerTests
         Assert.True(timers.DeleteTimerTask(deleted));
         Assert.False(timers.DeleteTimerTask(deleted));
         Assert.False(timers.ReplaceTimerTask(999, 1, 1, null));
+        Support.Frames(1);
+        int later = timers.AddTimerTask(10, 1, () => fired.Add("later"));
+        Assert.True(timers.DeleteTimerTask(later));
         Support.Frames(40);
         Assert.Equal(new[] { "replaced" }, fired);
         Time.timeScale = 0;
