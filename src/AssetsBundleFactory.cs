@@ -13,8 +13,8 @@ public class AssetsBundleFactory : IAssetsFactory
     //直接加载资源 isInstantiate是否实例化
     public void LoadAsset(string name, bool isInstantiate)
     {
-        // Loading the same bundle twice without unloading fails, and no bundle here is ever
-        // unloaded.
+        // Loading the same bundle twice without unloading fails, so each bundle is unloaded after
+        // use; what was instantiated from it stays.
         AssetBundle assetBundle = AssetBundle.LoadFromFile(Dir + name);
         if (isInstantiate)
         {
@@ -24,6 +24,7 @@ public class AssetsBundleFactory : IAssetsFactory
                 Object.Instantiate(item);
             }
         }
+        assetBundle?.Unload(false);
     }
     //异步加载资源
     public IEnumerator AsyncLoadAsset(string name, bool isInstantiate)
@@ -39,11 +40,12 @@ public class AssetsBundleFactory : IAssetsFactory
             // The asset name is fixed; the name parameter only picks the bundle.
             Object.Instantiate(assetBundle.LoadAsset<GameObject>("CubeWall"));
         }
+        assetBundle?.Unload(false);
     }
     //Web加载资源
     public IEnumerator WebLoadAsset(string uri, bool isInstantiate)
     {
-        UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle(uri);
+        using UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle(uri);
 
         yield return request.SendWebRequest();
 
@@ -53,6 +55,7 @@ public class AssetsBundleFactory : IAssetsFactory
         {
             Object.Instantiate(content.LoadAsset<GameObject>("CubeWall"));
         }
+        content?.Unload(false);
     }
 
     //目标资源加载
@@ -62,6 +65,7 @@ public class AssetsBundleFactory : IAssetsFactory
         AssetBundle rootFile = AssetBundle.LoadFromFile(Dir + "AssetsBundles");
         AssetBundleManifest manifest =  rootFile.LoadAsset<AssetBundleManifest>("AssetBundleManifest");   
         string[] names= manifest.GetAllDependencies("cube_wall.001");
+        rootFile.Unload(false);
         foreach (var item in names)
         {
             // Loads only the dependencies of one fixed bundle, not the bundle itself.

@@ -114,9 +114,11 @@ public class CameraSlider : MonoBehaviour
     
     void AroundByMobileInput()
     {
+        // With no finger down the next touch starts afresh (its end may have been over UI), and
+        // the rotation goes on easing to the target.
         if (Input.touchCount < 1)
         {
-            return;
+            startPosFlag = true;
         }
 
         if (Input.touchCount == 1)

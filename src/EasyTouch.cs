@@ -31,11 +31,11 @@ public class EasyTouch : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoin
 
     Cross = 250;
 
-    //  将当前Img图片隐藏
-    CurrentTouch.gameObject.SetActive(false);
-
     
     TouchControl = FindUITool.FindUIComponent<Transform>(CurrentTouch.gameObject, "InsideIcon");
+    //  将当前Img图片隐藏
+    // Done after the knob is found, as a hidden BgImg's children are not searched.
+    CurrentTouch.gameObject.SetActive(false);
     OriginalPoint = TouchControl.localPosition;
     // DragOriginal is in screen space (world position of a UI element), while OriginalPoint is
     // local.

@@ -43,9 +43,9 @@ public class GameMain : MonoBehaviour
     }
     private void Update()
     {
-        // A destroyed duplicate still runs Update for the rest of its frame, when SceneController
-        // is null.
-        SceneController.UpdateLogic();
+        // A destroyed duplicate may still run Update for the rest of its frame, with no
+        // SceneController of its own.
+        SceneController?.UpdateLogic();
     }
 
 }

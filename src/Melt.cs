@@ -33,12 +33,13 @@ public class Melt : MonoBehaviour
         
         MaterialCount = 0;
         
-        // This holds up to 10 skinned materials, and more would overflow.
-        Materials=new Material[10];
+        // The array grows by one for each material of the skinned meshes.
+        Materials=new Material[0];
         foreach (var mesh in gameObject.GetComponentsInChildren<SkinnedMeshRenderer>())
         {
             foreach (var material in mesh.materials)
             {
+                System.Array.Resize(ref Materials, MaterialCount + 1);
                 Materials[MaterialCount] = material;
                 MaterialCount += 1;
             }

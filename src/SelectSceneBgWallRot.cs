@@ -8,6 +8,6 @@ public class SelectSceneBgWallRot : MonoBehaviour
     private void Update()
     {
         // Angle is applied every frame, so the spin speed depends on frame rate.
-        this.gameObject.transform.Rotate(transform.forward,Angle);
+        this.gameObject.transform.Rotate(Vector3.forward,Angle);
     }
 }

@@ -19,8 +19,8 @@ public class ShapeShiftObjMelt : MonoBehaviour
     {
         MaterialCount = 0;
 
-        // Five slots are reserved, one per MeshRenderer child; more children would overflow.
-        Materials = new Material[5];
+        // One slot per MeshRenderer on this object and its children.
+        Materials = new Material[gameObject.GetComponentsInChildren<MeshRenderer>().Length];
         foreach (var mesh in gameObject.GetComponentsInChildren<MeshRenderer>())
         {
             Materials[MaterialCount] = mesh.material;

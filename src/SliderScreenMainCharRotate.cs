@@ -101,9 +101,9 @@ public class SliderScreenMainCharRotate : MonoBehaviour
         //双指缩放(通过在不同时间取不同帧俩个位置的间距判断是缩小还是放大)
         if (canScale == true && Input.touchCount > 1) 
         {
-            // After a single-finger phase, the baseline is re-seeded so the first pinch frame does
-            // not jump.
-            if (m_IsSingleFinger)
+            // After a single-finger phase, or when a pinch begins, the baseline is re-seeded so the
+            // first pinch frame does not jump.
+            if (m_IsSingleFinger || Input.GetTouch(1).phase == TouchPhase.Began)
             {
                 oldPosition1 = Input.GetTouch(0).position;
                 oldPosition2 = Input.GetTouch(1).position;

@@ -28,11 +28,11 @@ public class StartSceneEasyTouch : MonoBehaviour, IDragHandler, IPointerDownHand
     
         Cross = 250;
     
-        // Hidden until a touch, so only the knob under the finger shows.
-        CurrentTouch.gameObject.SetActive(false);
-    
         
         TouchControl = FindUITool.FindUIComponent<Transform>(CurrentTouch.gameObject, "InsideIcon");
+        // Hidden until a touch, so only the knob under the finger shows.
+        // Done after the knob is found, as a hidden BgImg's children are not searched.
+        CurrentTouch.gameObject.SetActive(false);
         OriginalPoint = TouchControl.localPosition;
         DragOriginal = TouchControl.position;
     

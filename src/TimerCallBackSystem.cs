@@ -134,10 +134,11 @@ public class TimerCallBackSystem : MonoInstanceBase<TimerCallBackSystem> {
                 if(curTimer.CallBack != null) {
                     curTimer.CallBack();
 
-                    // Counts 1 and -1 end after this call. Stepping i back keeps the next timer
-                    // from being skipped.
+                    // Counts 1 and -1 end after this call. The timer is removed by itself, not by
+                    // index, as the callback may have deleted timers; stepping i back keeps the
+                    // next timer from being skipped.
                     if (curTimer.Count == 1 || curTimer.Count == -1) {
-                        TimerList.RemoveAt(i);
+                        TimerList.Remove(curTimer);
                         i--;
                     }
                     else {

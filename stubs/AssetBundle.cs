@@ -19,6 +19,7 @@ namespace UnityEngine
         /// <summary>Bundles loaded so far, by file or address; a second load is refused, as Unity does.</summary>
         internal static readonly HashSet<string> Loaded = new HashSet<string>();
         private List<Object> assets;
+        private string source;
 
         internal static AssetBundle Read(string source, string text)
         {
@@ -34,7 +35,7 @@ namespace UnityEngine
                 int colon = line.IndexOf(':');
                 manifest.dependencies[line.Substring(8, colon - 8).Trim()] = line.Substring(colon + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
             }
-            var bundle = new AssetBundle { name = Path.GetFileName(source) };
+            var bundle = new AssetBundle { name = Path.GetFileName(source), source = source };
             bundle.assets = Layout.Read(string.Join("\n", lines.Where(l => !l.StartsWith("depends "))), false).Cast<Object>().ToList();
             if (manifest.dependencies.Count > 0)
                 bundle.assets.Add(manifest);
@@ -56,6 +57,9 @@ namespace UnityEngine
         public Object[] LoadAllAssets() => assets.ToArray();
 
         public T LoadAsset<T>(string name) where T : Object => assets.OfType<T>().FirstOrDefault(a => a.name == name);
+
+        /// <summary>Frees the bundle, so its file can be loaded again; its loaded assets stay usable here.</summary>
+        public void Unload(bool unloadAllLoadedObjects) => Loaded.Remove(source);
     }
 
     /// <summary>Loads its bundle on the next frame.</summary>
@@ -98,7 +102,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient Client = new HttpClient();
         internal readonly string uri;
@@ -113,6 +117,8 @@ namespace UnityEngine.Networking
             download = address.IsFile ? File.ReadAllTextAsync(address.LocalPath) : Client.GetStringAsync(address);
             return new UnityWebRequestAsyncOperation(this);
         }
+
+        public void Dispose() => download = null;
     }
 
     public static class UnityWebRequestAssetBundle

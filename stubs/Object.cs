@@ -131,7 +131,7 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-        /// <summary>This object and its active children; as in Unity, the object asked counts even when inactive.</summary>
+        /// <summary>This object and its children active in the hierarchy; the object asked counts even when inactive.</summary>
         public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
@@ -143,7 +143,7 @@ namespace UnityEngine
         {
             found.AddRange(t.gameObject.GetComponents<T>());
             foreach (Transform child in t.children.ToArray())
-                if (child.gameObject.activeSelf)
+                if (child.gameObject.activeInHierarchy)
                     Collect(child, found);
         }
 

@@ -73,5 +73,12 @@ public class FsmAndTimerTests
         Assert.Equal(new[] { "replaced", "second" }, fired);
         Support.Frames(3540);
         Assert.Equal(new[] { "replaced", "second", "minute" }, fired);
+
+        // A one-shot that deletes its own id leaves the timer behind it pending.
+        int own = 0;
+        own = timers.AddTimerTask(10, 1, () => timers.DeleteTimerTask(own));
+        timers.AddTimerTask(100, 1, () => fired.Add("kept"));
+        Support.Frames(10);
+        Assert.Equal("kept", fired[^1]);
     }
 }

@@ -73,7 +73,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void BundleFactoryLoadsFromFileAsyncAndDependenciesAndRefusesASecondLoad()
+    public void BundleFactoryLoadsFromFileAsyncAndDependenciesAndUnloadsSoABundleLoadsAgain()
     {
         Support.FreshEngine();
         var bundles = new Dictionary<string, string>
@@ -89,21 +89,26 @@ public class LibraryTests
             var factory = new AssetsBundleFactory();
             factory.LoadAsset("props", false);
             Assert.Null(GameObject.Find("Lamp(Clone)"));
-            factory.LoadAsset("walls", true);
+            factory.LoadAsset("props", true);
             Assert.NotNull(GameObject.Find("Lamp(Clone)"));
+            factory.LoadAsset("walls", true);
             Assert.NotNull(GameObject.Find("Crate(Clone)"));
-            string refused = Support.Printed(() => Assert.Throws<NullReferenceException>(() => factory.LoadAsset("props", true)));
-            Assert.StartsWith("ERROR: ", refused);
 
             Runner runner = new GameObject("Runner").AddComponent<Runner>();
             runner.StartCoroutine(factory.AsyncLoadAsset("async", true));
             Assert.Null(GameObject.Find("CubeWall(Clone)"));
             Support.Frames(1);
             Assert.NotNull(GameObject.Find("CubeWall(Clone)").transform.Find("Async"));
+            Assert.Equal("", Support.Printed(() =>
+            {
+                runner.StartCoroutine(factory.AsyncLoadAsset("async", true));
+                Support.Frames(1);
+            }));
 
             factory.OrderDependenceLoad();
             Support.Printed(() =>
             {
+                factory.OrderDependenceLoad();
                 Assert.Null(AssetBundle.LoadFromFile("AssetsBundles/materials"));
                 Assert.Null(AssetBundle.LoadFromFile("AssetsBundles/textures"));
                 Assert.NotNull(AssetBundle.LoadFromFile("AssetsBundles/extra"));
@@ -246,7 +251,7 @@ public class LibraryTests
         var digits = new TMP_DigitValidator();
         Assert.Equal('7', digits.Validate(ref text, ref pos, '7'));
         Assert.Equal((char)0, digits.Validate(ref text, ref pos, 'a'));
-        Assert.Equal(("12", 3), (text, pos));
+        Assert.Equal(("127", 3), (text, pos));
 
         var phone = new TMP_PhoneNumberValidator();
         text = "";
