@@ -143,7 +143,7 @@ public class SelectPanel : BasePanel
           }
           else
           {
-            AndroidTool.single.CallAdEvent(AndroidToolEnum.Unlocks, UnlockFn);
+            AndroidTool.single.CallAdEvent(AndroidToolEnum.Unlocks, AbNorMCCallBacks);
             Debug.Log("解锁");
             index = i;
           }
@@ -164,7 +164,7 @@ public class SelectPanel : BasePanel
   /// <summary>
   /// 解锁异常回调
   /// </summary>
-  private void UnlockFn()
+  private void AbNorMCCallBacks()
   {
     AbNorMCCallBack(index);
   }
