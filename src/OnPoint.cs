@@ -7,7 +7,7 @@ public class OnPoint : MonoBehaviour, IPointerDownHandler , IPointerUpHandler
     {
         // The comparison result is discarded, and pointerEnter can be null if the press lands on
         // no UI object.
-        var str = string.Compare(eventData.pointerEnter.gameObject.name, "UpBtn");
+        string.Compare(eventData.pointerEnter.gameObject.name, "UpBtn");
     }
 
     public void OnPointerUp(PointerEventData eventData)
