@@ -48,7 +48,7 @@ public class MainBuilder
         fsmManager.AddState(new FsmOpenDoor(animator, fsmManager));
         fsmManager.AddState(new FsmCloseDoor(animator, fsmManager));
         fsmManager.AddState(new FsmCatch(animator, fsmManager));
-        fsmManager.StateSwitch(0);
+        fsmManager.StateSwitch(E_PlayerEvent.Normal);
         mainChar.P_FsmManager = fsmManager;
     }
 
