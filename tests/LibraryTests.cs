@@ -13,7 +13,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The library parts (DESIGN jobs 22-26, 28, 29), in-process.</summary>
+/// <summary>The library parts, in-process.</summary>
 [Collection("Engine")]
 public class LibraryTests
 {
